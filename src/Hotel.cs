@@ -180,8 +180,8 @@ public class Hotel
 
 	public bool SendRepairToRoom(Room room)
 	{
-		// Only a room in the Fine state can be sent for repair, so repeated requests are rejected.
-		if (_cash >= _pricePerRepair && room.State == RoomState.Fine)
+		// Only a room that is Available can be sent for repair, so repeated requests are rejected.
+		if (_cash >= _pricePerRepair && room.State == RoomState.Available)
 		{
 			room.SendInMaintenance();
 			_cash = _cash - _pricePerRepair;
@@ -193,7 +193,7 @@ public class Hotel
 
 	public bool SendCleaningToRoom(Room room)
 	{
-		if (_cash >= _pricePerCleaning && room.State == RoomState.Fine)
+		if (_cash >= _pricePerCleaning && room.State == RoomState.Available)
 		{
 			room.SendInCleaning();
 			_cash = _cash - _pricePerCleaning;

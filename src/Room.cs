@@ -190,7 +190,7 @@ public class Room
                 else
                 {
                     _guest.UpdateInRoom(deltatime, _resultingEnvironment, _averageCleanliness, PricePerNight);
-                    if (_guest.Happiness == GuestHappiness.Angry)
+                    if (_guest.Happiness == HappinessTypes.ExtremelyUnhappy)
                     {
                         OnGuestRageQuit(this, _guest);
                         _guest = null;

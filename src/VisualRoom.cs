@@ -109,6 +109,7 @@ public class VisualRoom : MonoBehaviour {
 	void EquipmentWasAdded (Equipment equipment) {
 		// The prefab is parented to the room at the room's position and rotation.
 		VisualEquipment vEquip = Instantiate<VisualEquipment>(equipment.Definition.EquipmentPrefab, transform.position, transform.rotation, transform);
+		vEquip.Init(equipment);
 		_roomInfo.SetData(_room.Factors.Factors[0], _room.Factors.Factors[1], _room.Factors.Factors[2]);
 	}
 
