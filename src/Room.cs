@@ -73,6 +73,7 @@ public class Room
     public void AddEquipment(Equipment equipment)
     {
         _equipment.Add(equipment);
+        _resultingEnvironment.Add(equipment.Definition.ChangesToEnvironment);
         OnEquipmentAdded(equipment);
 
         // Installing equipment takes the room out of use for one hotel hour.

@@ -63,6 +63,7 @@ public class RulesTests
 		room.OnEquipmentAdded += added.Add;
 		hotel.BuyEquipmentForRoom(room, Item(RoomEquipmentSlots.Bed, 100, 0.5f, -0.25f, 0));
 		Equipment bed = added[0];
+		Assert.Equal(new[] { 0.5f, -0.25f, 0 }, room.Factors.Factors);
 		int flips = 0;
 		bed.OnEquipmentStateChanged += e => flips++;
 
