@@ -66,16 +66,18 @@ public static class Commands
 					Drag(Find(words[1]), new Vector3(Number(words[2]), Number(words[3]), 0));
 					break;
 				case "hover 2":
-					foreach (IPointerEnterHandler handler in Find(words[1]).GetComponents<IPointerEnterHandler>())
+					GameObject entered = Find(words[1]);
+					foreach (IPointerEnterHandler handler in entered.GetComponents<IPointerEnterHandler>())
 					{
-						handler.OnPointerEnter(new PointerEventData { position = ScreenPoint(Find(words[1])) });
+						handler.OnPointerEnter(new PointerEventData { position = ScreenPoint(entered) });
 					}
 					Engine.Frame(FrameTime);
 					break;
 				case "leave 2":
-					foreach (IPointerExitHandler handler in Find(words[1]).GetComponents<IPointerExitHandler>())
+					GameObject left = Find(words[1]);
+					foreach (IPointerExitHandler handler in left.GetComponents<IPointerExitHandler>())
 					{
-						handler.OnPointerExit(new PointerEventData { position = ScreenPoint(Find(words[1])) });
+						handler.OnPointerExit(new PointerEventData { position = ScreenPoint(left) });
 					}
 					Engine.Frame(FrameTime);
 					break;

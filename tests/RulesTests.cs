@@ -27,6 +27,18 @@ public class RulesTests
 		return hotel;
 	}
 
+	/// <summary>
+	/// Lets the first guest arrive and checks it into the room at the given price.
+	/// </summary>
+	static Guest CheckInFirstGuest(Hotel hotel, Room room, int price)
+	{
+		hotel.Update(2.1f);
+		Guest guest = hotel.GuestsInLobby[0];
+		room.PricePerNight = price;
+		hotel.MoveGuestToRoom(guest, room);
+		return guest;
+	}
+
 	[Fact]
 	public void RoomsAndEquipmentAreBoughtOnlyWithTheCashAndAFreeSlot()
 	{
@@ -124,10 +136,7 @@ public class RulesTests
 		Hotel hotel = HotelWithRoom(out Room room);
 		var ratings = new List<int>();
 		hotel.OnRatingAdded += ratings.Add;
-		hotel.Update(2.1f);
-		Guest guest = hotel.GuestsInLobby[0];
-		room.PricePerNight = 300;
-		hotel.MoveGuestToRoom(guest, room);
+		Guest guest = CheckInFirstGuest(hotel, room, 300);
 		Assert.Empty(hotel.GuestsInLobby);
 		Assert.Contains(guest, hotel.AllGuests);
 		Assert.Equal(GuestPositions.InRoom, guest.CurrentPosition);
@@ -156,10 +165,7 @@ public class RulesTests
 		Hotel hotel = HotelWithRoom(out Room room);
 		var ratings = new List<int>();
 		hotel.OnRatingAdded += ratings.Add;
-		hotel.Update(2.1f);
-		Guest guest = hotel.GuestsInLobby[0];
-		room.PricePerNight = 650;
-		hotel.MoveGuestToRoom(guest, room);
+		Guest guest = CheckInFirstGuest(hotel, room, 650);
 		hotel.Update(0.1f);
 		Assert.Same(guest, room.CurrentGuest);
 		Assert.Equal(HappinessTypes.VeryUnhappy, guest.Happiness);
