@@ -222,7 +222,7 @@ public static class Commands
 		GameObject go = transform.gameObject;
 		foreach (Text text in go.GetComponents<Text>())
 		{
-			line.Append(" text \"" + text.text.Replace("\n", "\\n") + "\"");
+			line.Append(" text \"" + (text.text ?? "").Replace("\n", "\\n") + "\"");
 		}
 		foreach (Image image in go.GetComponents<Image>())
 		{

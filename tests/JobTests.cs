@@ -297,7 +297,11 @@ public class JobTests
 	public void TheDebugViewShowsCashRatingClockRoomsAndGuests()
 	{
 		Commands.Start("debug");
-		Run("click AddRoom", "wait 5", "click AddGuest", "wait 1");
+		Run("click AddRoom", "wait 5");
+		var shown = new StringWriter();
+		Commands.Run("show", shown);
+		Assert.Contains("    DebugGuest(Clone) (0, 0, 0) rot (0, 0, 0) text \"\"\n  AddRoom", shown.ToString());
+		Run("click AddGuest", "wait 1");
 		Assert.Equal("400$", Text("Cash"));
 		Assert.StartsWith("Room\n", Text("DebugRoom(Clone)"));
 		Assert.StartsWith("Guest\nH:", Text("GuestPlace"));
