@@ -60,12 +60,11 @@ public class Wobbler : MonoBehaviour {
 
 	public void EnableWobble () {
 		wobbleEnabled = true;
+		lastLeftRightPos = transform.position.z;
 	}
 
 	public void DisableWobble () {
 		wobbleEnabled = false;
-		// Position is reset to 0, not to the current z, so the first frame after enabling again
-		// can see a jump.
 		lastLeftRightPos = 0;
 		lastLeftRightVelocity = 0;
 		currentRotationVelocity = 0;
