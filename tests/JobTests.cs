@@ -277,22 +277,23 @@ public class JobTests
 
 		GameObject guest = Find("Guest(Clone)");
 		var item = guest.GetComponent<InventoryItem>();
+		SpriteRenderer face = Find("Face").GetComponent<SpriteRenderer>();
 		Vector3 start = Commands.ScreenPoint(guest);
 		item.OnBeginDrag(new PointerEventData { position = start });
 		for (int step = 0; step < 4; step++)
 		{
 			Engine.Frame(1 / 30f);
 			Assert.InRange((guest.transform.rotation.eulerAngles.x + 1) % 360, 0, 2);
-			Assert.NotEqual("Wobble", Find("Face").GetComponent<SpriteRenderer>().sprite.name);
+			Assert.NotEqual("Wobble", face.sprite.name);
 			item.OnDrag(new PointerEventData { position = start + new Vector3(0, 40 * step, 0) });
 		}
 		item.OnDrag(new PointerEventData { position = new Vector2(900, 300) });
 		Engine.Frame(1 / 30f);
-		Assert.Equal("Wobble", Find("Face").GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Equal("Wobble", face.sprite.name);
 		Assert.NotEqual(0, guest.transform.rotation.eulerAngles.x);
 		item.OnEndDrag(new PointerEventData { position = new Vector2(640, 700) });
 		Engine.Frame(1 / 30f);
-		Assert.NotEqual("Wobble", Find("Face").GetComponent<SpriteRenderer>().sprite.name);
+		Assert.NotEqual("Wobble", face.sprite.name);
 	}
 
 	static float Dot(Vector3 a, Vector3 b)
