@@ -29,8 +29,8 @@ public class RoomlistScrolling : MonoBehaviour
     {
         if (!_currentlyDragging)
         {
-            // The factor is capped at 0.9 so speed always decays, even on long frames.
-            _currentZSpeed = _currentZSpeed * Mathf.Min(0.9f, Damping * Time.deltaTime);
+            // Speed decays at the Damping rate per second, the same on short and long frames.
+            _currentZSpeed = _currentZSpeed * Mathf.Exp(-Damping * Time.deltaTime);
             if(Mathf.Abs(_currentZSpeed) < 0.01f)
             {
                 _currentZSpeed = 0.0f;
@@ -68,7 +68,7 @@ public class RoomlistScrolling : MonoBehaviour
                 transform.position = new Vector3(transform.position.x, transform.position.y, Mathf.Min(_maxZPos,_startDragZPos + deltaPos.x * 0.01f));
 
                 // Speed from the last frame carries over as inertia once the button is released.
-                _currentZSpeed = (transform.position.z - prevZ) / Time.deltaTime;
+                _currentZSpeed = Time.deltaTime > 0 ? (transform.position.z - prevZ) / Time.deltaTime : _currentZSpeed;
             }
             else
             {

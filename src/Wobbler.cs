@@ -34,7 +34,7 @@ public class Wobbler : MonoBehaviour {
 	}
 	
 	void Update () {
-		if (wobbleEnabled) {
+		if (wobbleEnabled && Time.deltaTime > 0) {
 			float leftRightVelocity = transform.position.z - lastLeftRightPos;
 			// Velocity is change per frame, so dividing by deltaTime and scaling again below gives
 			// a change that depends on the frame rate.

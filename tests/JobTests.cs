@@ -254,6 +254,20 @@ public class JobTests
 		Assert.True(list.position.z < -6.5f);
 		Run("scroll 1000");
 		Assert.Equal(-3, list.position.z, 3);
+
+		// The same flick at 120 frames a second, its last held frame paused, glides as far.
+		var middle = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+		for (int step = 0; step <= 21; step++)
+		{
+			Input.SetMouse(middle - new Vector3(15 * Mathf.Min(step, 20), 0, 0), true);
+			Engine.Frame(step == 21 ? 0 : 1 / 120f);
+		}
+		Input.SetMouse(middle, false);
+		for (int step = 0; step < 120; step++)
+		{
+			Engine.Frame(1 / 120f);
+		}
+		Assert.InRange(list.position.z, -7.5f, -6.5f);
 	}
 
 	[Fact]
@@ -289,8 +303,9 @@ public class JobTests
 		}
 		item.OnDrag(new PointerEventData { position = new Vector2(900, 300) });
 		Engine.Frame(1 / 30f);
+		Engine.Frame(0);
 		Assert.Equal("Wobble", face.sprite.name);
-		Assert.NotEqual(0, guest.transform.rotation.eulerAngles.x);
+		Assert.InRange(guest.transform.rotation.eulerAngles.x, 1, 359);
 		item.OnEndDrag(new PointerEventData { position = new Vector2(640, 700) });
 		Engine.Frame(1 / 30f);
 		Assert.NotEqual("Wobble", face.sprite.name);
