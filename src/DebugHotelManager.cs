@@ -112,7 +112,7 @@ public class DebugHotelManager : MonoBehaviour
 
 	private void AddNewRoom(Room room)
 	{
-		DebugRoom guest = new DebugRoom
+		DebugRoom debugRoom = new DebugRoom
 		{
 			RoomSimObject = room,
 			RoomGameObject = Instantiate(DebugRoomPrefab, Vector3.zero, Quaternion.identity, RoomsPanel),
@@ -122,7 +122,7 @@ public class DebugHotelManager : MonoBehaviour
 		room.OnGuestCheckOut += RemoveGuestFromRoom;
 		room.OnGuestRageQuit += RemoveGuestFromRoom;
 
-		_rooms.Add(guest);
+		_rooms.Add(debugRoom);
 	}
 
 	private void AddNewGuestToLobby(Guest guest)

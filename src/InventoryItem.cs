@@ -31,11 +31,11 @@ public class InventoryItem : MonoBehaviour, UnityEngine.EventSystems.IBeginDragH
     /// </summary>
     private void Start()
     {
-        EquipmentStock visualEquipment = GetComponent<EquipmentStock>();
-        if(visualEquipment != null)
+        EquipmentStock equipmentStock = GetComponent<EquipmentStock>();
+        if(equipmentStock != null)
         {
             Type = InventoryType.Equipment;
-            ItemData = visualEquipment.EquipDefinition;
+            ItemData = equipmentStock.EquipDefinition;
         }
         else
         {
