@@ -7,7 +7,7 @@ public class EnvironmentFactors
 	/// Three factor values; Add and GetDifference expect the other instance to have at least as
 	/// many.
 	/// </summary>
-	public float[] Factors = new float[3];
+	public float[] Factors = new float[(int)EnvironmentFactorTypes.NumberOfFactors];
 
 	public void ResetToZero()
 	{
